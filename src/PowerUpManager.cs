@@ -1,0 +1,224 @@
+using UnityEngine;
+using System.Collections;
+using UnityEngine.UI;
+using EVP;
+
+public class PowerUpManager : MonoBehaviour {
+    public int spawnDelay;
+    public GameObject powerUpLabel;
+
+    [Header("PowerUp Variables")]
+    // Power Up variables
+    public Transform spawnPositions;
+    public Transform[] spawnPosition;
+    public GameObject[] powerUps;
+
+
+    [Header("Coin Variables")]
+    //Coin variables
+    public Transform coinSpawnPositions;
+    public Transform[] coinSpawnPosition;
+    public GameObject[] coins;
+
+// Use this for initialization
+void Start () {
+
+        //Setup Power Up
+        spawnPosition = new Transform[spawnPositions.childCount];
+        int index = 0;
+        foreach (Transform child in spawnPositions)
+        {
+            spawnPosition[index] = child;
+            index++;
+        }
+
+        string isSpecial = PlayerPrefs.GetString(VehicleList.Instance.getPrefsPrefix() + "isSpecial");
+        string isSurvival = PlayerPrefs.GetString(VehicleList.Instance.getPrefsPrefix() + "isSurvival");
+
+        foreach(GameObject pup in powerUps)
+        {
+            if ((isSpecial=="Yes" || isSurvival=="Yes") && pup.GetComponent<PowerUp>().giveHealth)
+            {
+                continue;
+            }
+
+
+            int someNumber = Random.Range(0, spawnPosition.Length - 1);
+            
+            if (spawnPosition[someNumber].transform.childCount > 0)
+            {
+                Debug.Log("Already occupied spawn transform, calculating new one...");
+                someNumber = Random.Range(0, spawnPosition.Length - 1);
+            }
+            pup.transform.position = spawnPosition[someNumber].transform.position;
+            pup.transform.SetParent(spawnPosition[someNumber].transform);
+            
+
+        }
+
+    }
+
+    public void SendPowerUpToRespawn(GameObject g)
+    {
+        g.SetActive(false);
+        StartCoroutine(AssignNewPowerUpPosition(g));
+
+    }
+
+    public void SendCoinToRespawn(GameObject g)
+    {
+        g.SetActive(false);
+        StartCoroutine(AssignNewCoinPosition(g));
+    }
+
+
+
+    public void SpawnCoins()
+    {
+        //Setup for Coins spawning
+        coinSpawnPosition = new Transform[coinSpawnPositions.childCount];
+        int index = 0;
+        foreach (Transform child in coinSpawnPositions)
+        {
+            coinSpawnPosition[index] = child;
+            index++;
+        }
+
+        //Spawn the Coins
+        foreach (GameObject coin in coins)
+        {
+            int someNumber = Random.Range(0, coinSpawnPosition.Length - 1);
+            
+            if (coinSpawnPosition[someNumber].transform.childCount > 0)
+            {
+                Debug.Log("Already occupied spawn transform, calculating new one...");
+                 someNumber = Random.Range(0, coinSpawnPosition.Length - 1);
+            }
+            coin.transform.position = coinSpawnPosition[someNumber].transform.position;
+            coin.transform.SetParent(coinSpawnPosition[someNumber].transform);
+        }
+    }
+
+    IEnumerator AssignNewCoinPosition(GameObject g)
+    {
+        int someNumber = Random.Range(0, coinSpawnPosition.Length - 1);
+   
+            if (coinSpawnPosition[someNumber].transform.childCount > 0)
+        {
+            Debug.Log("Already occupied spawn transform, calculating new one...");
+            someNumber = Random.Range(0, coinSpawnPosition.Length - 1);
+        }
+        g.transform.position = coinSpawnPosition[someNumber].transform.position;
+        g.transform.SetParent(coinSpawnPosition[someNumber].transform);
+        yield return new WaitForSeconds(Random.Range(1, spawnDelay));
+        g.SetActive(true);
+    }
+
+    IEnumerator AssignNewPowerUpPosition(GameObject g)
+    {
+        int someNumber = Random.Range(0, spawnPosition.Length - 1);
+
+        if (spawnPosition[someNumber].transform.childCount > 0)
+        {
+            Debug.Log("Already occupied spawn transform, calculating new one...");
+            someNumber = Random.Range(0, spawnPosition.Length - 1);
+        }
+        g.transform.position = spawnPosition[someNumber].transform.position;
+        g.transform.SetParent(spawnPosition[someNumber].transform);
+        yield return new WaitForSeconds(spawnDelay);
+        g.SetActive(true);
+    }
+
+    public void CoinCollected(GameObject g)
+    {
+        Debug.Log("POKUPIJO COIJN?");
+        StartCoroutine(CoinCollectDelayed(g));
+    }
+
+    IEnumerator CoinCollectDelayed(GameObject g)
+    {
+
+        ArenaEndlessManager aem = gameObject.GetComponent<ArenaEndlessManager>();
+
+        aem.coinsCollectedCount++;
+
+        aem.oppCounterLabel.text = "Coins collected: " + aem.coinsCollectedCount.ToString();
+        aem.coinCashCollected += g.GetComponent<PowerUp>().coinValue;
+        aem.dmgCounterLabel.text = "Cash Earned: $" + aem.coinCashCollected.ToString();
+
+        powerUpLabel.gameObject.GetComponentInChildren<Text>().text = "+ $" + g.GetComponent<PowerUp>().coinValue + " cash";
+
+        powerUpLabel.SetActive(true);
+        SendCoinToRespawn(g);
+        yield return new WaitForSeconds(1f);
+        powerUpLabel.SetActive(false);
+    }
+
+
+
+    public void RepairPowerUp(GameObject g)
+    {
+        StartCoroutine(RepairPowerUpDelayed(g));
+
+    }
+
+    IEnumerator RepairPowerUpDelayed(GameObject g)
+    {
+        ALRORIOSingleton<GameManager>.I.playerObject.GetComponent<VehicleDamage>().RepairReset(2);
+        powerUpLabel.gameObject.GetComponentInChildren<Text>().text = "Repairing...";
+        powerUpLabel.SetActive(true);
+        SendPowerUpToRespawn(g);
+        yield return new WaitForSeconds(1f);
+        powerUpLabel.SetActive(false);
+    }
+
+    public void BoostPowerUp(GameObject g)
+    {
+        StartCoroutine(BoostPowerUpDelayed(g));
+    }
+
+    IEnumerator BoostPowerUpDelayed(GameObject g)
+    {
+        powerUpLabel.gameObject.GetComponentInChildren<Text>().text = "Boost Added...";
+
+        //Grab the player boost on field
+        ALRORIOSingleton<GameManager>.I.playerObject.GetComponent<PlayerHandler>().currentBoost +=100f;
+        powerUpLabel.SetActive(true);
+        SendPowerUpToRespawn(g);
+        yield return new WaitForSeconds(1f);
+        powerUpLabel.SetActive(false);
+    }
+
+    public void ExplosionPowerUp(GameObject g)
+    {
+        StartCoroutine(ExplosionPowerUpDelayed(g));
+    }
+
+    IEnumerator ExplosionPowerUpDelayed(GameObject g)
+    {
+
+        powerUpLabel.gameObject.GetComponentInChildren<Text>().text = "BOOOM!!!";
+
+        g.GetComponent<MeshRenderer>().enabled = false;
+        yield return new WaitForSeconds(1f);
+        powerUpLabel.SetActive(true);
+        SendPowerUpToRespawn(g);
+        yield return new WaitForSeconds(1f);
+        powerUpLabel.SetActive(false);
+        g.GetComponent<MeshRenderer>().enabled = true;
+    }
+
+    public void StrengthPowerUp(GameObject g)
+    {
+        StartCoroutine(StrengthPowerUpDelayed(g));
+    }
+
+    IEnumerator StrengthPowerUpDelayed(GameObject g)
+    {
+        powerUpLabel.gameObject.GetComponentInChildren<Text>().text = "Invincible...";
+        powerUpLabel.SetActive(true);
+        SendPowerUpToRespawn(g);
+        yield return new WaitForSeconds(1f);
+        powerUpLabel.SetActive(false);
+    }
+}
