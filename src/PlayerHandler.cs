@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PlayerHandler : MonoBehaviour
+{
+    public float currentBoost;
+}

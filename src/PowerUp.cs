@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class PowerUp : MonoBehaviour
+{
+    public bool giveHealth;
+    public int coinValue;
+}

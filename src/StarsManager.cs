@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// Marks a level's object.
+public class StarsManager : MonoBehaviour
+{
+}
