@@ -173,6 +173,15 @@ public class CoinShopTests : GameTest
     }
 
     [Fact]
+    public void ConsumingWithNothingBoughtAsksTheStoreNothing()
+    {
+        Build("key");
+        int pending = Engine.coroutines.Count;
+        shop.ConsumeSkuProduct();
+        Assert.Equal(pending, Engine.coroutines.Count);
+    }
+
+    [Fact]
     public void PaidPurchaseStopsAdsAndConsumingItAddsItsCoins()
     {
         Build("key");
