@@ -131,26 +131,17 @@ namespace Prime31
         // The host's part: a message from the other participant arrives.
         public static void DeliverMessage(string senderParticipantId, string text)
         {
-            if (onRealTimeMessageReceivedEvent != null)
-            {
-                onRealTimeMessageReceivedEvent(senderParticipantId, Encoding.UTF8.GetBytes(text));
-            }
+            onRealTimeMessageReceivedEvent?.Invoke(senderParticipantId, Encoding.UTF8.GetBytes(text));
         }
 
         internal static void RoomConnected(GPGRoom room)
         {
-            if (onRoomConnectedEvent != null)
-            {
-                onRoomConnectedEvent(room, GPGRoomUpdateStatus.PeerConnected);
-            }
+            onRoomConnectedEvent?.Invoke(room, GPGRoomUpdateStatus.PeerConnected);
         }
 
         internal static void LeftRoom()
         {
-            if (onLeftRoomEvent != null)
-            {
-                onLeftRoomEvent();
-            }
+            onLeftRoomEvent?.Invoke();
         }
     }
 }
