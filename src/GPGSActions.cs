@@ -3,6 +3,7 @@ using UnityEngine.UI;
 using System;
 using Prime31;
 using System.Text;
+using System.Globalization;
 
 public class GPGSActions : ALRORIOSingleton<GPGSActions> {
 
@@ -81,16 +82,16 @@ public class GPGSActions : ALRORIOSingleton<GPGSActions> {
 	public void SendTransformUnreliable(string code, float ppX, float ppY, float ppZ, float prX, float prY, float prZ, float pvX, float pvY, float pvZ, float swI, float gI, float bI, bool forward, int lcp)
     {
 			var bytes = System.Text.Encoding.UTF8.GetBytes(   code+ "," 
-                + ppX.ToString("F2") + "," + ppY.ToString("F2") + "," + ppZ.ToString("F2") + ","
-                + prX.ToString("F2") + "," + prY.ToString("F2") + "," + prZ.ToString("F2") + ","
-                +pvX.ToString("F2")+"," + pvY.ToString("F2") + "," + pvZ.ToString("F2") + ","
-                + swI.ToString("F2") + "," + gI.ToString("F2") + "," + bI.ToString("F2") + "," + forward.ToString()+","+lcp.ToString());
+                + ppX.ToString("F2", CultureInfo.InvariantCulture) + "," + ppY.ToString("F2", CultureInfo.InvariantCulture) + "," + ppZ.ToString("F2", CultureInfo.InvariantCulture) + ","
+                + prX.ToString("F2", CultureInfo.InvariantCulture) + "," + prY.ToString("F2", CultureInfo.InvariantCulture) + "," + prZ.ToString("F2", CultureInfo.InvariantCulture) + ","
+                +pvX.ToString("F2", CultureInfo.InvariantCulture)+"," + pvY.ToString("F2", CultureInfo.InvariantCulture) + "," + pvZ.ToString("F2", CultureInfo.InvariantCulture) + ","
+                + swI.ToString("F2", CultureInfo.InvariantCulture) + "," + gI.ToString("F2", CultureInfo.InvariantCulture) + "," + bI.ToString("F2", CultureInfo.InvariantCulture) + "," + forward.ToString()+","+lcp.ToString());
 			GPGMultiplayer.sendUnreliableRealtimeMessageToAll(bytes);
 	}
 
 	public void SendInputUnreliable(float steer, float throttle, float brake)
 	{
-        var bytes = System.Text.Encoding.UTF8.GetBytes("I,"+steer+","+throttle+","+brake);
+        var bytes = System.Text.Encoding.UTF8.GetBytes("I,"+steer.ToString(CultureInfo.InvariantCulture)+","+throttle.ToString(CultureInfo.InvariantCulture)+","+brake.ToString(CultureInfo.InvariantCulture));
 		GPGMultiplayer.sendUnreliableRealtimeMessageToAll(bytes);
 	}
 

@@ -43,12 +43,12 @@ void Start () {
             }
 
 
-            int someNumber = Random.Range(0, spawnPosition.Length - 1);
+            int someNumber = Random.Range(0, spawnPosition.Length);
             
-            if (spawnPosition[someNumber].transform.childCount > 0)
+            while (spawnPosition[someNumber].transform.childCount > 0 && System.Array.Exists(spawnPosition, t => t.childCount == 0))
             {
                 Debug.Log("Already occupied spawn transform, calculating new one...");
-                someNumber = Random.Range(0, spawnPosition.Length - 1);
+                someNumber = Random.Range(0, spawnPosition.Length);
             }
             pup.transform.position = spawnPosition[someNumber].transform.position;
             pup.transform.SetParent(spawnPosition[someNumber].transform);
@@ -87,12 +87,12 @@ void Start () {
         //Spawn the Coins
         foreach (GameObject coin in coins)
         {
-            int someNumber = Random.Range(0, coinSpawnPosition.Length - 1);
+            int someNumber = Random.Range(0, coinSpawnPosition.Length);
             
-            if (coinSpawnPosition[someNumber].transform.childCount > 0)
+            while (coinSpawnPosition[someNumber].transform.childCount > 0 && System.Array.Exists(coinSpawnPosition, t => t.childCount == 0))
             {
                 Debug.Log("Already occupied spawn transform, calculating new one...");
-                 someNumber = Random.Range(0, coinSpawnPosition.Length - 1);
+                 someNumber = Random.Range(0, coinSpawnPosition.Length);
             }
             coin.transform.position = coinSpawnPosition[someNumber].transform.position;
             coin.transform.SetParent(coinSpawnPosition[someNumber].transform);
@@ -101,12 +101,12 @@ void Start () {
 
     IEnumerator AssignNewCoinPosition(GameObject g)
     {
-        int someNumber = Random.Range(0, coinSpawnPosition.Length - 1);
+        int someNumber = Random.Range(0, coinSpawnPosition.Length);
    
-            if (coinSpawnPosition[someNumber].transform.childCount > 0)
+            while (coinSpawnPosition[someNumber].transform.childCount > 0 && System.Array.Exists(coinSpawnPosition, t => t.childCount == 0))
         {
             Debug.Log("Already occupied spawn transform, calculating new one...");
-            someNumber = Random.Range(0, coinSpawnPosition.Length - 1);
+            someNumber = Random.Range(0, coinSpawnPosition.Length);
         }
         g.transform.position = coinSpawnPosition[someNumber].transform.position;
         g.transform.SetParent(coinSpawnPosition[someNumber].transform);
@@ -116,12 +116,12 @@ void Start () {
 
     IEnumerator AssignNewPowerUpPosition(GameObject g)
     {
-        int someNumber = Random.Range(0, spawnPosition.Length - 1);
+        int someNumber = Random.Range(0, spawnPosition.Length);
 
-        if (spawnPosition[someNumber].transform.childCount > 0)
+        while (spawnPosition[someNumber].transform.childCount > 0 && System.Array.Exists(spawnPosition, t => t.childCount == 0))
         {
             Debug.Log("Already occupied spawn transform, calculating new one...");
-            someNumber = Random.Range(0, spawnPosition.Length - 1);
+            someNumber = Random.Range(0, spawnPosition.Length);
         }
         g.transform.position = spawnPosition[someNumber].transform.position;
         g.transform.SetParent(spawnPosition[someNumber].transform);

@@ -154,8 +154,11 @@ public class ArenaTests : GameTest
         powerUps.powerUps = Enumerable.Range(0, 4).Select(i => Add<PowerUp>().gameObject).ToArray();
         powerUps.powerUps[0].GetComponent<PowerUp>().giveHealth = true;
         powerUps.powerUps[2].AddComponent<MeshRenderer>();
-        powerUps.coins = new[] { Add<PowerUp>().gameObject };
-        powerUps.coins[0].GetComponent<PowerUp>().coinValue = 50;
+        powerUps.coins = Enumerable.Range(0, 3).Select(i => Add<PowerUp>().gameObject).ToArray();
+        foreach (GameObject coin in powerUps.coins)
+        {
+            coin.GetComponent<PowerUp>().coinValue = 50;
+        }
     }
 
     [Theory]
@@ -174,6 +177,7 @@ public class ArenaTests : GameTest
             Assert.Equal(powerUps.spawnPositions, p.transform.parent.parent);
             Assert.Equal(p.transform.parent.position, p.transform.position);
         }
+        Assert.All(powerUps.spawnPositions.Cast<Transform>(), s => Assert.NotEqual(0, s.childCount));
     }
 
     [Fact]
@@ -182,9 +186,12 @@ public class ArenaTests : GameTest
         BuildPowerUps();
         Load();
         powerUps.SpawnCoins();
-        GameObject coin = powerUps.coins[0];
-        Assert.Equal(powerUps.coinSpawnPositions, coin.transform.parent.parent);
+        Transform[] points = powerUps.coinSpawnPositions.Cast<Transform>().ToArray();
+        Assert.All(points, p => Assert.Equal(1, p.childCount));
+        powerUps.coins.First(c => c.transform.parent == points[2]).transform.SetParent(null);
+        GameObject coin = powerUps.coins.First(c => c.transform.parent == points[0]);
         powerUps.CoinCollected(coin);
+        Assert.Equal(points[2], coin.transform.parent);
         Assert.Equal(new[] { 1, 50 }, new[] { aem.coinsCollectedCount, aem.coinCashCollected });
         Assert.Equal(new[] { "Coins collected: 1", "Cash Earned: $50", "+ $50 cash" }, new[] { aem.oppCounterLabel.text, aem.dmgCounterLabel.text, label.text });
         Assert.True(powerUps.powerUpLabel.activeSelf && !coin.activeSelf);
@@ -196,9 +203,13 @@ public class ArenaTests : GameTest
     [Fact]
     public void PowerUpPickUpsTakeEffectShowTheirLabelAndComeBack()
     {
+        PlayerPrefs.SetString("P_isSurvival", "Yes");
         BuildPowerUps();
         Load();
+        Transform[] points = powerUps.spawnPositions.Cast<Transform>().ToArray();
+        powerUps.powerUps.First(p => p.transform.parent == points[2]).transform.SetParent(null);
         powerUps.RepairPowerUp(powerUps.powerUps[0]);
+        Assert.Equal(points[2], powerUps.powerUps[0].transform.parent);
         Assert.Equal(2, game.playerObject.GetComponent<VehicleDamage>().lastRepair);
         Assert.Equal("Repairing...", label.text);
         powerUps.BoostPowerUp(powerUps.powerUps[1]);

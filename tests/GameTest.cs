@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -31,6 +32,7 @@ public abstract class GameTest
         GoogleIAB.products.Clear();
         PlayGameServices.signedIn = false;
         GPGMultiplayer.sentMessages.Clear();
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Console.SetOut(log);
         scene = new GameObject("Scene");
         scene.SetActive(false);

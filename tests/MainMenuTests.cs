@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using Prime31;
 using UnityEngine;
@@ -82,6 +83,7 @@ public class MainMenuTests : GameTest
         Assert.Equal("Level 2", PlayerPrefs.GetString("P_SelectedLevelGameObjectName"));
         Engine.Play(0.1f);
         Assert.Contains("GameSceneMP", Application.levelsAsked);
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         gpgs.SendInputUnreliable(0.5f, 1, 0);
         gpgs.SendPositionUnreliable(true);
         gpgs.SendCarIdReliable(2);
