@@ -83,7 +83,7 @@ public class BillingHandler: MonoBehaviour
 
         foreach (GoogleSkuInfo go in skus)
         {
-            listOfPrices.Add(go.price.ToString());
+            listOfPrices.Add(go.price);
         }
 
         listOfPrices.Sort();

@@ -15,7 +15,7 @@ public class LevelHowTO : ALRORIOSingleton<LevelHowTO>
 		string[] levelName_arr = selectedLevelName.Split(delim);
 		// GameObject.Find returns null when no active object has that name, and the GetComponent
 		// call below then throws.
-		GameObject selectedLevel = GameObject.Find(levelName_arr[1].ToString()); // current level object
+		GameObject selectedLevel = GameObject.Find(levelName_arr[1]); // current level object
 		StarsManager starManager = selectedLevel.GetComponent<StarsManager>();
 		// Stars and objectives
 		string star1 = "Reach the end of track!\n\r\n\r";

@@ -7,6 +7,6 @@ public class LevelNum : MonoBehaviour
 	{
 		// Shows the parent object's name, so the label follows whatever the parent is named in the
 		// scene.
-		gameObject.GetComponent<Text>().text = gameObject.transform.parent.name.ToString();
+		gameObject.GetComponent<Text>().text = gameObject.transform.parent.name;
 	}
 }
