@@ -81,9 +81,9 @@ public class BillingHandler: MonoBehaviour
         //Listing the PriceList of the SKUs.
         System.Collections.Generic.List<string> listOfPrices = new System.Collections.Generic.List<string>();
 
-        foreach (GoogleSkuInfo go in skus)
+        foreach (GoogleSkuInfo skuInfo in skus)
         {
-            listOfPrices.Add(go.price);
+            listOfPrices.Add(skuInfo.price);
         }
 
         listOfPrices.Sort();

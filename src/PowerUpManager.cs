@@ -43,15 +43,15 @@ void Start () {
             }
 
 
-            int someNumber = Random.Range(0, spawnPosition.Length);
+            int spawnIndex = Random.Range(0, spawnPosition.Length);
             
-            while (spawnPosition[someNumber].transform.childCount > 0 && System.Array.Exists(spawnPosition, t => t.childCount == 0))
+            while (spawnPosition[spawnIndex].transform.childCount > 0 && System.Array.Exists(spawnPosition, t => t.childCount == 0))
             {
                 Debug.Log("Already occupied spawn transform, calculating new one...");
-                someNumber = Random.Range(0, spawnPosition.Length);
+                spawnIndex = Random.Range(0, spawnPosition.Length);
             }
-            pup.transform.position = spawnPosition[someNumber].transform.position;
-            pup.transform.SetParent(spawnPosition[someNumber].transform);
+            pup.transform.position = spawnPosition[spawnIndex].transform.position;
+            pup.transform.SetParent(spawnPosition[spawnIndex].transform);
             
 
         }
@@ -87,44 +87,44 @@ void Start () {
         //Spawn the Coins
         foreach (GameObject coin in coins)
         {
-            int someNumber = Random.Range(0, coinSpawnPosition.Length);
+            int spawnIndex = Random.Range(0, coinSpawnPosition.Length);
             
-            while (coinSpawnPosition[someNumber].transform.childCount > 0 && System.Array.Exists(coinSpawnPosition, t => t.childCount == 0))
+            while (coinSpawnPosition[spawnIndex].transform.childCount > 0 && System.Array.Exists(coinSpawnPosition, t => t.childCount == 0))
             {
                 Debug.Log("Already occupied spawn transform, calculating new one...");
-                 someNumber = Random.Range(0, coinSpawnPosition.Length);
+                 spawnIndex = Random.Range(0, coinSpawnPosition.Length);
             }
-            coin.transform.position = coinSpawnPosition[someNumber].transform.position;
-            coin.transform.SetParent(coinSpawnPosition[someNumber].transform);
+            coin.transform.position = coinSpawnPosition[spawnIndex].transform.position;
+            coin.transform.SetParent(coinSpawnPosition[spawnIndex].transform);
         }
     }
 
     IEnumerator AssignNewCoinPosition(GameObject g)
     {
-        int someNumber = Random.Range(0, coinSpawnPosition.Length);
+        int spawnIndex = Random.Range(0, coinSpawnPosition.Length);
    
-            while (coinSpawnPosition[someNumber].transform.childCount > 0 && System.Array.Exists(coinSpawnPosition, t => t.childCount == 0))
+            while (coinSpawnPosition[spawnIndex].transform.childCount > 0 && System.Array.Exists(coinSpawnPosition, t => t.childCount == 0))
         {
             Debug.Log("Already occupied spawn transform, calculating new one...");
-            someNumber = Random.Range(0, coinSpawnPosition.Length);
+            spawnIndex = Random.Range(0, coinSpawnPosition.Length);
         }
-        g.transform.position = coinSpawnPosition[someNumber].transform.position;
-        g.transform.SetParent(coinSpawnPosition[someNumber].transform);
+        g.transform.position = coinSpawnPosition[spawnIndex].transform.position;
+        g.transform.SetParent(coinSpawnPosition[spawnIndex].transform);
         yield return new WaitForSeconds(Random.Range(1, spawnDelay));
         g.SetActive(true);
     }
 
     IEnumerator AssignNewPowerUpPosition(GameObject g)
     {
-        int someNumber = Random.Range(0, spawnPosition.Length);
+        int spawnIndex = Random.Range(0, spawnPosition.Length);
 
-        while (spawnPosition[someNumber].transform.childCount > 0 && System.Array.Exists(spawnPosition, t => t.childCount == 0))
+        while (spawnPosition[spawnIndex].transform.childCount > 0 && System.Array.Exists(spawnPosition, t => t.childCount == 0))
         {
             Debug.Log("Already occupied spawn transform, calculating new one...");
-            someNumber = Random.Range(0, spawnPosition.Length);
+            spawnIndex = Random.Range(0, spawnPosition.Length);
         }
-        g.transform.position = spawnPosition[someNumber].transform.position;
-        g.transform.SetParent(spawnPosition[someNumber].transform);
+        g.transform.position = spawnPosition[spawnIndex].transform.position;
+        g.transform.SetParent(spawnPosition[spawnIndex].transform);
         yield return new WaitForSeconds(spawnDelay);
         g.SetActive(true);
     }
